@@ -140,6 +140,7 @@ namespace updater
                 pgStatus.Step = 1;
                 tsStatus.Text = _resources.GetString("zCheckUpdate");
             }));
+            if (goNext == false) { return; }
             
             //Fetch Database
             try
