@@ -26,6 +26,7 @@ namespace updater
         private MainLib.GlobalParams GlobalParams = new MainLib.GlobalParams();
         private SQLiteConnection DataSQLConn = new SQLiteConnection();
         private SQLiteCommand datasqlcmd = new SQLiteCommand();
+        private Exception downloadError;
 
         public frmStartUp()
         {
@@ -415,6 +416,7 @@ namespace updater
                                     {
                                         Thread.Sleep(50);
                                     }
+                                    if (downloadError != null) { throw downloadError; }
                                     runDownloader = true;
                                 }
                                 catch
@@ -555,6 +557,7 @@ namespace updater
         private void OnDownloadCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             tsStatus.Text = _resources.GetString("zProcessing");
+            downloadError = e.Error;
             try
             {
                 onFileDownloadThread.Abort();

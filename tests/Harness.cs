@@ -26,7 +26,7 @@ namespace updater.Tests
         public static readonly string Root = Ancestor(AppDomain.CurrentDomain.BaseDirectory);
         public static readonly List<string> Dialogs = new List<string>();
         public static DialogResult Answer = DialogResult.No;
-        static System.Windows.Forms.Timer answerer;
+        [ThreadStatic] static System.Windows.Forms.Timer answerer;
 
         static string Ancestor(string dir)
         {
@@ -61,6 +61,19 @@ namespace updater.Tests
         // Pumps the form's messages until done() holds; each dialog that opens meanwhile is answered and recorded.
         public static void Pump(Func<bool> done, int seconds = 60)
         {
+            Answering();
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end, "timed out; dialogs: " + string.Join(" | ", Dialogs));
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        // Answers each dialog that this thread opens, and records it.
+        public static void Answering()
+        {
             if (answerer == null)
             {
                 answerer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -75,19 +88,13 @@ namespace updater.Tests
                 };
                 answerer.Start();
             }
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!done())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         // frmStartUp shown behind the environment check: without its Load, given what Load and frmLoading
         // give it: the store folder and the rows of the shipped database, shaped and checked as frmLoading does.
         public static frmStartUp Behind(string store)
         {
+            Answering();
             frmStartUp form = new frmStartUp();
             form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "frmStartUp_Load");
             Get<updater.MainLib.UserPerference>(form, "UserPerference").HotFixStoreDir = store;

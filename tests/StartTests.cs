@@ -20,8 +20,9 @@ namespace updater.Tests
             Assert.False(Get<ToolStripMenuItem>(form, "tsOfflineImage").Enabled);
             Dialogs.Clear();
             form.Show();
-            Pump(() => !form.Visible);
+            Pump(() => Dialogs.Count > 0);
             Assert.Equal(new[] { Text("zSystemRunInX64") }, Dialogs);
+            Close(form);
         }
 
         [Fact]
