@@ -548,6 +548,7 @@ namespace updater
             // 
             this.CheckforUpdates.Name = "CheckforUpdates";
             resources.ApplyResources(this.CheckforUpdates, "CheckforUpdates");
+            this.CheckforUpdates.Click += new System.EventHandler(this.tsCheckUpdate_Click);
             // 
             // AboutStrip
             // 

@@ -895,19 +895,32 @@ namespace updater
             {
                 res.ApplyResources(ct, ct.Name);
             }
-            foreach (ToolStripMenuItem mi in tsMenu.Items)
+            string[] columnNames = { "chOrder", "chKBNumber", "chImportance", "chDate", "chCustom", "chSize", "chTitle", "chStatus" };
+            for (int i = 0; i < columnNames.Length; i++)
             {
-                res.ApplyResources(mi, mi.Name);
-                try
-                {
-                    foreach (ToolStripMenuItem ddmi in mi.DropDownItems)
-                    {
-                        res.ApplyResources(ddmi, ddmi.Name);
-                    }
-                }
-                catch (InvalidCastException) { }
+                res.ApplyResources(listPatch.Columns[i], columnNames[i]);
+            }
+            foreach (ToolStripItem mi in tsMenu.Items)
+            {
+                ApplyMenuResource(res, mi);
+            }
+            foreach (ToolStripItem mi in RightMenuTray.Items)
+            {
+                ApplyMenuResource(res, mi);
             }
             res.ApplyResources(this, "$this");
+        }
+
+        private void ApplyMenuResource(System.ComponentModel.ComponentResourceManager res, ToolStripItem mi)
+        {
+            res.ApplyResources(mi, mi.Name);
+            if (mi is ToolStripMenuItem)
+            {
+                foreach (ToolStripItem ddmi in ((ToolStripMenuItem)mi).DropDownItems)
+                {
+                    ApplyMenuResource(res, ddmi);
+                }
+            }
         }
 
         private static readonly IntPtr HWND_BROADCAST = new IntPtr(0xffff);
