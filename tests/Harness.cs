@@ -136,20 +136,28 @@ namespace updater.Tests
         {
             string file = Path.GetTempFileName();
             int saved = dup(fd);
-            using (FileStream stream = File.OpenWrite(file))
+            using (FileStream stream = new FileStream(file, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
             {
                 dup2((int)stream.SafeFileHandle.DangerousGetHandle(), fd);
                 try
                 {
                     action();
-                    Pump(() => until(File.ReadAllText(file)), 20);
+                    Pump(() => until(Read(file)), 20);
                 }
                 finally
                 {
                     dup2(saved, fd);
                 }
             }
-            return File.ReadAllText(file);
+            return Read(file);
+        }
+
+        static string Read(string file)
+        {
+            using (StreamReader reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd();
+            }
         }
     }
 

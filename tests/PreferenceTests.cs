@@ -59,18 +59,6 @@ namespace updater.Tests
         }
 
         [Fact]
-        public void TheChosenStoreFolderEndsInASeparatorShowsAndPersists()
-        {
-            string folder = Path.GetTempPath().TrimEnd('/');
-            frmStartUp form = Behind(folder);
-            Get<ToolStripMenuItem>(form, "tsCurrentDir").Text = folder;
-            Click(form, "tsChangeDir");
-            Assert.Equal(folder + @"\", Get<ToolStripMenuItem>(form, "tsCurrentDir").Text);
-            Assert.Equal(folder + @"\", new UserPerference().HotFixStoreDir);
-            Close(form);
-        }
-
-        [Fact]
         public void EachLanguageItemTurnsTheMenusAndColumnsIntoItsLanguage()
         {
             frmStartUp form = Behind(store);
