@@ -121,6 +121,22 @@ namespace updater.Tests
             return form;
         }
 
+        // Shows the form with its own Load, whose loader refuses this 64-bit system; loaded() looks at it first.
+        // The refusal's Application.Exit leaves a quit in this thread's queue: a modal loop takes it, or else
+        // it would end the next dialog of this thread.
+        public static void ShowUntilRefused(frmStartUp form, Action loaded)
+        {
+            Dialogs.Clear();
+            form.Show();
+            loaded();
+            Pump(() => Dialogs.Count > 0);
+            Close(form);
+            using (Form quit = new Form())
+            {
+                quit.ShowDialog();
+            }
+        }
+
         public static void Close(Form form)
         {
             form.Dispose();

@@ -27,13 +27,12 @@ namespace updater.Tests
             Assert.Equal(new object[] { UserPerference.InstallAfterMethod.Shutdown, UserPerference.DisplayStatus.Open, UserPerference.TrayPerference.MinToTray.No, UserPerference.TrayPerference.CloseToTray.Yes, UserPerference.isTopMost.Yes, UserPerference.UpdateChannel.Flash },
                 new object[] { saved.InstallAfter, saved.Display, saved.MinToTray, saved.CloseToTray, saved.TopMost, saved.UpdateChannelSwitch });
             form = new frmStartUp();
-            Dialogs.Clear();
-            form.Show();
-            Assert.Equal(new[] { false, true, true, false, true, true, true, false },
-                new[] { "tsNothing", "tsShutdown", "tsOpenDisplay", "tsMinToTray", "tsCloseToTray", "TopMostStrip", "tsFlash", "tsStable" }.Select(item => Get<ToolStripMenuItem>(form, item).Checked));
-            Assert.True(form.TopMost);
-            Pump(() => Dialogs.Count > 0);
-            Close(form);
+            ShowUntilRefused(form, () =>
+            {
+                Assert.Equal(new[] { false, true, true, false, true, true, true, false },
+                    new[] { "tsNothing", "tsShutdown", "tsOpenDisplay", "tsMinToTray", "tsCloseToTray", "TopMostStrip", "tsFlash", "tsStable" }.Select(item => Get<ToolStripMenuItem>(form, item).Checked));
+                Assert.True(form.TopMost);
+            });
             saved.InstallAfter = UserPerference.InstallAfterMethod.Nothing;
             saved.Display = UserPerference.DisplayStatus.Close;
             saved.CloseToTray = UserPerference.TrayPerference.CloseToTray.No;
@@ -55,6 +54,20 @@ namespace updater.Tests
             Assert.Equal(FormWindowState.Normal, form.WindowState);
             Click(form, "tsMinToTray");
             Click(form, "tsCloseToTray");
+            Close(form);
+        }
+
+        [Fact]
+        public void TheChosenStoreFolderEndsInASeparatorShowsAndPersists()
+        {
+            string folder = Path.GetTempPath().TrimEnd('/');
+            frmStartUp form = Behind(folder);
+            Get<ToolStripMenuItem>(form, "tsCurrentDir").Text = folder;
+            Dialogs.Clear();
+            Click(form, "tsChangeDir");
+            Assert.Equal(new[] { "DialogForm: Browse For Folder" }, Dialogs);
+            Assert.Equal(folder + @"\", Get<ToolStripMenuItem>(form, "tsCurrentDir").Text);
+            Assert.Equal(folder + @"\", new UserPerference().HotFixStoreDir);
             Close(form);
         }
 

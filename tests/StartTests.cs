@@ -18,11 +18,8 @@ namespace updater.Tests
             Assert.Equal(Text("zTipFixAll"), Get<Button>(form, "btnInstall").Text);
             Assert.False(Get<Button>(form, "btnInstall").Enabled);
             Assert.False(Get<ToolStripMenuItem>(form, "tsOfflineImage").Enabled);
-            Dialogs.Clear();
-            form.Show();
-            Pump(() => Dialogs.Count > 0);
-            Assert.Equal(new[] { Text("zSystemRunInX64") }, Dialogs);
-            Close(form);
+            ShowUntilRefused(form, () => { });
+            Assert.Equal(Text("zSystemRunInX64"), Dialogs[0]);
         }
 
         [Fact]
