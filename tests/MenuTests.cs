@@ -39,18 +39,20 @@ namespace updater.Tests
         }
 
         [Fact]
-        public void CheckForUpdatesReadsTheChannelsManifestAndOffersANewerVersion()
+        public void CheckForUpdatesReadsTheChannelsManifestAndOpensANewerVersionsAddress()
         {
             frmStartUp form = Behind(store);
             Dialogs.Clear();
             Click(form, "tsCheckUpdate");
             Click(form, "tsFlash");
-            Click(form, "CheckforUpdates");
+            Answer = DialogResult.Yes;
+            string opened = Output(1, () => Click(form, "CheckforUpdates"), text => text.Contains("iexplore"));
             Click(form, "tsStable");
             string[] manifests = server.Requests.Where(line => line.Contains("/program/")).ToArray();
             Assert.Contains("GET http://update.patchsite.example/program/program.xml", manifests[0]);
             Assert.Contains("GET http://update.patchsite.example/program/quick.xml", manifests[1]);
             Assert.Contains("Version 1.1.0.0 is available", Dialogs.Single());
+            Assert.Contains("iexplore: http://update.patchsite.example/program/updater-1.1.0.0.zip", opened);
             Close(form);
         }
 

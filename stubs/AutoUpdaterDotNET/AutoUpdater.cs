@@ -1,6 +1,7 @@
 // Stand-in for the AutoUpdater.NET library (NuGet does not serve it here): the members that updater calls.
 // Start reads the manifest <item><version/><url/></item>, and when its version is newer than the
-// calling program's, asks the user and starts the download address. An unreadable manifest is ignored.
+// calling program's, asks the user and hands the download address to iexplore.exe, as updater does with its own
+// addresses. An unreadable manifest is ignored.
 using System;
 using System.Diagnostics;
 using System.Net;
@@ -45,7 +46,7 @@ namespace AutoUpdaterDotNET
             string question = string.Format("Version {0} is available; this is {1}. Download it now?", version.InnerText, current);
             if (MessageBox.Show(question, "Update available", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                Process.Start(url.InnerText);
+                Process.Start("iexplore.exe", url.InnerText);
             }
         }
     }
