@@ -14,7 +14,6 @@ namespace updater.MainLib
         {
             string sql = string.Format("SELECT {0} FROM {1}", columns, table);
             if (where != "") { sql += " WHERE " + where; }
-            if (limit > 0) { sql += string.Format(" LIMIT {0} OFFSET {1}", limit, offset); }
             return sql;
         }
 
