@@ -122,8 +122,6 @@ namespace updater.Tests
         }
 
         // Shows the form with its own Load, whose loader refuses this 64-bit system; loaded() looks at it first.
-        // The refusal's Application.Exit leaves a quit in this thread's queue: a modal loop takes it, or else
-        // it would end the next dialog of this thread.
         public static void ShowUntilRefused(frmStartUp form, Action loaded)
         {
             Dialogs.Clear();
@@ -131,6 +129,13 @@ namespace updater.Tests
             loaded();
             Pump(() => Dialogs.Count > 0);
             Close(form);
+            TakeQuit();
+        }
+
+        // The program's Application.Exit leaves a quit in this thread's queue: a modal loop takes it, or else
+        // it would end the next dialog of this thread.
+        public static void TakeQuit()
+        {
             using (Form quit = new Form())
             {
                 quit.ShowDialog();
