@@ -532,12 +532,14 @@ namespace updater
                 }
                 if (tsRestart.Checked == true)
                 {
+                    EnableShutdownPrivilege();
                     ExitWindowsEx(2, 0);
                     Application.Exit();
                     return;
                 }
                 if (tsShutdown.Checked == true)
                 {
+                    EnableShutdownPrivilege();
                     ExitWindowsEx(1, 0);
                     Application.Exit();
                     return;
@@ -951,6 +953,15 @@ namespace updater
         internal static extern bool AdjustTokenPrivileges(IntPtr htok, bool disall, ref TokPriv1Luid newst, Int32 len, IntPtr prev, IntPtr relen);
         [DllImport("user32.dll", ExactSpelling = true, SetLastError = true)]
         internal static extern bool ExitWindowsEx(int flg, int rea);
+
+        private static void EnableShutdownPrivilege()
+        {
+            IntPtr htok = IntPtr.Zero;
+            TokPriv1Luid tp = new TokPriv1Luid { Count = 1, Attr = SE_PRIVILEGE_ENABLED };
+            OpenProcessToken(GetCurrentProcess(), TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, ref htok);
+            LookupPrivilegeValue(null, SE_SHUTDOWN_NAME, ref tp.Luid);
+            AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
+        }
         [DllImport("user32.dll")]
         public static extern int SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);
 

@@ -29,11 +29,18 @@ namespace updater.Tests
         }
 
         [Fact]
-        public void InstallPatchInstallsTheCheckedSharedAndExclusivePatchesAndLeavesTheUncheckedOne()
+        public void InstallPatchInstallsTheCheckedSharedAndExclusivePatchesLeavesTheUncheckedOneAndShutsDown()
         {
-            frmStartUp form = Install(f => Get<ListView>(f, "listPatch").Items.Cast<ListViewItem>().Single(item => item.SubItems[1].Text == "KB2964358").Checked = false);
+            frmStartUp form = null;
+            string shutdown = Output(2, () => form = Install(f =>
+            {
+                Get<ListView>(f, "listPatch").Items.Cast<ListViewItem>().Single(item => item.SubItems[1].Text == "KB2964358").Checked = false;
+                Get<ToolStripMenuItem>(f, "tsShutdown").Checked = true;
+            }), text => text.Contains("ExitWindowsEx"));
+            TakeQuit();
             try
             {
+                Assert.Contains("ExitWindowsEx(1, 0): accepted", shutdown);
                 Assert.Equal(new[] { Text("zInstallSuccess"), Text("zInstallSuccess"), Text("zNeedRepair") },
                     new[] { Status(form, "KB2926765"), Status(form, "KB2929961"), Status(form, "KB2964358") });
                 Assert.True(Directory.Exists(hotfixKey + "KB2926765") && Directory.Exists(hotfixKey + "KB2929961"));
