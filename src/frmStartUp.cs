@@ -833,6 +833,7 @@ namespace updater
                     strPath += @"\";
                 }
                 tsCurrentDir.Text = strPath;
+                GlobalParams.HotfixPath = strPath;
                 UserPerference.HotFixStoreDir = strPath;
             }
         }

@@ -58,7 +58,7 @@ namespace updater.Tests
         }
 
         [Fact]
-        public void TheChosenStoreFolderEndsInASeparatorShowsAndPersists()
+        public void TheChosenStoreFolderEndsInASeparatorShowsPersistsAndIsTheOneUsed()
         {
             string folder = Path.GetTempPath().TrimEnd('/');
             frmStartUp form = Behind(folder);
@@ -68,6 +68,7 @@ namespace updater.Tests
             Assert.Equal(new[] { "DialogForm: Browse For Folder" }, Dialogs);
             Assert.Equal(folder + @"\", Get<ToolStripMenuItem>(form, "tsCurrentDir").Text);
             Assert.Equal(folder + @"\", new UserPerference().HotFixStoreDir);
+            Assert.Equal(folder + @"\", Get<GlobalParams>(form, "GlobalParams").HotfixPath);
             Close(form);
         }
 
