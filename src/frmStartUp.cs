@@ -408,10 +408,10 @@ namespace updater
                                     Uri uri = new Uri(SQLPath);
                                     client.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(OnDownloadCompleted);
                                     client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(OnDownloadProgressChanged);
-                                    client.DownloadFileAsync(uri, string.Format("{0}{1}.filepart", GlobalParams.HotfixPath, kbNumber));
-
                                     onFileDownloadThread = new Thread(new ThreadStart(ThreadSleep));
                                     onFileDownloadThread.Start();
+                                    client.DownloadFileAsync(uri, string.Format("{0}{1}.filepart", GlobalParams.HotfixPath, kbNumber));
+
                                     while (onFileDownloadThread.ThreadState == System.Threading.ThreadState.Running)
                                     {
                                         Thread.Sleep(50);
@@ -553,12 +553,12 @@ namespace updater
 
         private void OnDownloadProgressChanged(object sender, System.Net.DownloadProgressChangedEventArgs e)
         {
-            tsStatus.Text = string.Format("{0} {1}%...", _resources.GetString("zDownloading"), e.ProgressPercentage.ToString());
+            this.Invoke(new Action(delegate { tsStatus.Text = string.Format("{0} {1}%...", _resources.GetString("zDownloading"), e.ProgressPercentage.ToString()); }));
         }
 
         private void OnDownloadCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            tsStatus.Text = _resources.GetString("zProcessing");
+            this.Invoke(new Action(delegate { tsStatus.Text = _resources.GetString("zProcessing"); }));
             downloadError = e.Error;
             try
             {
