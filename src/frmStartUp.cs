@@ -120,7 +120,7 @@ namespace updater
                             case 5:
                                 if (File.Exists(Application.StartupPath + @"\RunInImage"))
                                 {
-                                    GlobalParams.TempPath = new DirectoryInfo(Environment.GetEnvironmentVariable("TEMP")).FullName;
+                                    GlobalParams.TempPath = new DirectoryInfo(Environment.GetEnvironmentVariable("TEMP")).FullName + @"\";
                                 }
                                 break;
                             case 6:
