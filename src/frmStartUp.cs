@@ -253,6 +253,7 @@ namespace updater
                         }
                     }
                 }
+                sqldatareader.Close();
                 this.Invoke(new Action(delegate
                 {
                     foreach (ListViewItem listitem in listPatch.Items)
@@ -497,8 +498,10 @@ namespace updater
                             }
                             InvokeHelper.Invoke(pgStatus, "PerformStep", new object[] { });
                         }
+                        sqldatareader.Close();
+                        updatedbsqlcmd.Dispose();
                     }
-                    catch(System.ArgumentOutOfRangeException){ }
+                    catch(System.ArgumentOutOfRangeException){ InvokeHelper.Set(listPatch, listPatch.Items[i].SubItems[7], "Text", _resources.GetString("zDownloadFailure")); }
                     catch (Exception e)
                     {
                         this.Invoke(new Action(delegate
