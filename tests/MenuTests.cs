@@ -21,7 +21,7 @@ namespace updater.Tests
         public void CloseDisplayAsksUser32ToPowerTheMonitorOffAndFreeMemoryShowsTheToolsOutput()
         {
             frmStartUp form = Behind(store);
-            Assert.Matches(@"SendMessage ?\((0xffff|65535), 0x112, 0xf170, (0x)?2\)", Output(2, () => Click(form, "tsCloseDisplay"), text => text.Contains("SendMessage")));
+            Assert.Contains("user32 stand-in: SendMessage(0xffff, 0x112, 0xf170, 2)", Output(2, () => Click(form, "tsCloseDisplay"), text => text.Contains("SendMessage")));
             Dialogs.Clear();
             Click(form, "tsFreeMemory");
             Assert.Contains("Trimmed working set", Dialogs.Single());
