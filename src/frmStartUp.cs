@@ -536,14 +536,14 @@ namespace updater
                 if (tsRestart.Checked == true)
                 {
                     EnableShutdownPrivilege();
-                    ExitWindowsEx(2, 0);
+                    ExitWindowsEx(EWX_REBOOT, 0);
                     Application.Exit();
                     return;
                 }
                 if (tsShutdown.Checked == true)
                 {
                     EnableShutdownPrivilege();
-                    ExitWindowsEx(1, 0);
+                    ExitWindowsEx(EWX_SHUTDOWN, 0);
                     Application.Exit();
                     return;
                 }
