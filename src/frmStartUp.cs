@@ -47,7 +47,7 @@ namespace updater
             tsCloseToTray.Checked = Convert.ToBoolean(UserPerference.CloseToTray);
             TopMostStrip.Checked = Convert.ToBoolean(UserPerference.TopMost);
             tsOpenDisplay.Checked = Convert.ToBoolean(UserPerference.Display);
-            tsCurrentDir.Text = Convert.ToString(UserPerference.HotFixStoreDir);
+            tsCurrentDir.Text = UserPerference.HotFixStoreDir;
             GlobalParams.HotfixPath = tsCurrentDir.Text;
             switch (UserPerference.InstallAfter)
             {
@@ -111,7 +111,7 @@ namespace updater
                                 break;
                             case 3:
                                 //SystemIE
-                                GlobalParams.IEVer = (int)Convert.ToInt16(Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Internet Explorer").GetValue("Version").ToString().Substring(0, 1));
+                                GlobalParams.IEVer = Convert.ToInt16(Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Internet Explorer").GetValue("Version").ToString().Substring(0, 1));
                                 break;
                             case 4:
                                 //Check Update
@@ -135,7 +135,7 @@ namespace updater
                 }
                 catch (Exception e)
                 {
-                    MessageBox.Show(e.Message.ToString());
+                    MessageBox.Show(e.Message);
                     Application.Exit();
                 }
                 pgStatus.Step = 1;
@@ -228,12 +228,12 @@ namespace updater
                                         decimal DataSize = Convert.ToDecimal(pathOrKB) / 1024;
                                         if (DataSize < 900)
                                         {
-                                            pathOrKB = Convert.ToString(DataSize.ToString("0.0") + "KB");
+                                            pathOrKB = DataSize.ToString("0.0") + "KB";
                                         }
                                         else
                                         {
                                             DataSize = DataSize / 1024;
-                                            pathOrKB = Convert.ToString(DataSize.ToString("0.0") + "MB");
+                                            pathOrKB = DataSize.ToString("0.0") + "MB";
                                         }
                                         break;
                                     case 7:
@@ -276,7 +276,7 @@ namespace updater
             {
                 this.Invoke(new Action(delegate
                 {
-                    MessageBox.Show(e.Message.ToString());
+                    MessageBox.Show(e.Message);
                 }));
             }
             finally
@@ -296,7 +296,7 @@ namespace updater
                 tsStatus.Text = _resources.GetString("zFromWhere");
                 if (CommonLibrary.Randomize(1, 10000) < 4000)
                 {
-                  if (MessageBox.Show(Convert.ToString(_resources.GetString("zDonateInfo")).Replace(@"\r", "\r").Replace(@"\n", "\n"), this.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                  if (MessageBox.Show(_resources.GetString("zDonateInfo").Replace(@"\r", "\r").Replace(@"\n", "\n"), this.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
                   {
                         Donate();
                   }
@@ -309,7 +309,7 @@ namespace updater
             MainLib.CommonLibrary.CleanUpFolder(GlobalParams.TempPath);
             if (btnInstall.Text == _resources.GetString("zTipFixAll"))
             {
-                MessageBox.Show(Convert.ToString(_resources.GetString("zTipBeforeStart")).Replace(@"\n", "\n").Replace(@"\r", "\r"));
+                MessageBox.Show(_resources.GetString("zTipBeforeStart").Replace(@"\n", "\n").Replace(@"\r", "\r"));
                 btnInstall.Text = _resources.GetString("zTipCancel");
                 InstallPatchThread = new Thread(InstallPatch);
                 InstallPatchThread.IsBackground = true;
@@ -354,7 +354,7 @@ namespace updater
             for (int i = 0; i < dataCount; i++)
             {
                 if (TipsForStartup == null)
-                { TipsForStartup = new Action(delegate { if (Convert.ToBoolean(InvokeHelper.Get(listPatch, listPatch.Items[i], string.Format("Checked", i)))) { SelectedItems += 1; } }); }
+                { TipsForStartup = new Action(delegate { if (Convert.ToBoolean(InvokeHelper.Get(listPatch, listPatch.Items[i], "Checked"))) { SelectedItems += 1; } }); }
                 this.Invoke(TipsForStartup);
             }
             DataSQLConn.ConnectionString = GlobalParams.Dataconstr;
@@ -506,7 +506,7 @@ namespace updater
                     {
                         this.Invoke(new Action(delegate
                         {
-                            MessageBox.Show(e.Message.ToString());
+                            MessageBox.Show(e.Message);
                         }));
                     }
                     this.Invoke(new Action(delegate
