@@ -37,11 +37,11 @@ namespace updater
         {
             listPatch.Visible = true;
             ckAll.Visible = false;
-            Thread loadingTread = new Thread(frmLoading);
-            Thread memCleanTread = new Thread(MainLib.CommonLibrary.ClearMemory);
+            Thread loadingThread = new Thread(frmLoading);
+            Thread memCleanThread = new Thread(MainLib.CommonLibrary.ClearMemory);
             Control.CheckForIllegalCrossThreadCalls = false;
-            loadingTread.IsBackground = true;
-            memCleanTread.IsBackground = true;
+            loadingThread.IsBackground = true;
+            memCleanThread.IsBackground = true;
             this.Text = string.Format("{0} {1} Language: {2}", Application.ProductName, Application.ProductVersion,Application.CurrentCulture);
             tsMinToTray.Checked = Convert.ToBoolean(UserPerference.MinToTray);
             tsCloseToTray.Checked = Convert.ToBoolean(UserPerference.CloseToTray);
@@ -77,8 +77,8 @@ namespace updater
             {
                 this.TopMost = true;
             }
-            loadingTread.Start();
-            memCleanTread.Start();
+            loadingThread.Start();
+            memCleanThread.Start();
         }
 
 
@@ -348,14 +348,14 @@ namespace updater
             SelectedItems = 0;
             InvokeHelper.Set(listPatch, "Height", Convert.ToInt16(InvokeHelper.Get(listPatch, "Height")) - 10);
             InvokeHelper.Set(pgStatus, "Visible", true);
-            Action TipsForStartup = null;
+            Action countIfChecked = null;
 
             //Get Selected Items
             for (int i = 0; i < dataCount; i++)
             {
-                if (TipsForStartup == null)
-                { TipsForStartup = new Action(delegate { if (Convert.ToBoolean(InvokeHelper.Get(listPatch, listPatch.Items[i], "Checked"))) { SelectedItems += 1; } }); }
-                this.Invoke(TipsForStartup);
+                if (countIfChecked == null)
+                { countIfChecked = new Action(delegate { if (Convert.ToBoolean(InvokeHelper.Get(listPatch, listPatch.Items[i], "Checked"))) { SelectedItems += 1; } }); }
+                this.Invoke(countIfChecked);
             }
             DataSQLConn.ConnectionString = GlobalParams.Dataconstr;
 
