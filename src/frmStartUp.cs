@@ -164,7 +164,7 @@ namespace updater
                     int checkSystem = Convert.ToInt16(sqldatareader.GetValue(8).ToString());
                     if ((checkSystem == 0) | (checkSystem == GlobalParams.IEVer))
                     {
-                        string pathOrKB = sqldatareader.GetValue(1).ToString();
+                        string fieldText = sqldatareader.GetValue(1).ToString();
                         bool runUpdate = true;
                         foreach (string KBName in keyNames)
                         {
@@ -178,7 +178,7 @@ namespace updater
                             compareInfo = compareInfo.Replace("_WM9", "");
                             compareInfo = compareInfo.Replace("_WM10", "");
                             compareInfo = compareInfo.Replace("_WM11", "");
-                            if (pathOrKB == compareInfo)
+                            if (fieldText == compareInfo)
                             {
                                 runUpdate = false;
                             }
@@ -186,66 +186,66 @@ namespace updater
                         if (runUpdate == true)
                         {
                             int i = 1;
-                            ListViewItem checkPathInfo = new ListViewItem();
-                            checkPathInfo.Text = "";
+                            ListViewItem patchItem = new ListViewItem();
+                            patchItem.Text = "";
                             while (i < sqldatareader.FieldCount)
                             {
-                                pathOrKB = sqldatareader.GetValue(i).ToString();
+                                fieldText = sqldatareader.GetValue(i).ToString();
                                 switch (i)
                                 {
                                     case 1:
-                                        pathOrKB = "KB" + pathOrKB;
+                                        fieldText = "KB" + fieldText;
                                         break;
                                     case 2:
-                                        switch (Convert.ToInt16(pathOrKB))
+                                        switch (Convert.ToInt16(fieldText))
                                         {
                                             case 1:
-                                                pathOrKB = _resources.GetString("zImportance");
+                                                fieldText = _resources.GetString("zImportance");
                                                 break;
                                             case 0:
-                                                pathOrKB = _resources.GetString("zRecommend");
+                                                fieldText = _resources.GetString("zRecommend");
                                                 break;
                                         }
                                         break;
                                     case 4:
-                                        switch (Convert.ToInt16(pathOrKB))
+                                        switch (Convert.ToInt16(fieldText))
                                         {
                                             case 1:
-                                                pathOrKB = _resources.GetString("zExclusive");
+                                                fieldText = _resources.GetString("zExclusive");
                                                 break;
                                             case 0:
-                                                pathOrKB = _resources.GetString("zShare");
+                                                fieldText = _resources.GetString("zShare");
                                                 break;
                                             case 2:
-                                                pathOrKB = _resources.GetString("zCustom");
+                                                fieldText = _resources.GetString("zCustom");
                                                 break;
                                             default:
-                                                pathOrKB = _resources.GetString("zUnknown");
+                                                fieldText = _resources.GetString("zUnknown");
                                                 break;
                                         }
                                         break;
                                     case 5:
-                                        decimal DataSize = Convert.ToDecimal(pathOrKB) / 1024;
+                                        decimal DataSize = Convert.ToDecimal(fieldText) / 1024;
                                         if (DataSize < 900)
                                         {
-                                            pathOrKB = DataSize.ToString("0.0") + "KB";
+                                            fieldText = DataSize.ToString("0.0") + "KB";
                                         }
                                         else
                                         {
                                             DataSize = DataSize / 1024;
-                                            pathOrKB = DataSize.ToString("0.0") + "MB";
+                                            fieldText = DataSize.ToString("0.0") + "MB";
                                         }
                                         break;
                                     case 7:
-                                        pathOrKB = _resources.GetString("zNeedRepair");
+                                        fieldText = _resources.GetString("zNeedRepair");
                                         break;
                                 }
-                                checkPathInfo.SubItems.Add(pathOrKB);
+                                patchItem.SubItems.Add(fieldText);
                                 i++;
                             }
                             this.Invoke(new Action(delegate
                             {
-                                listPatch.Items.Add(checkPathInfo);
+                                listPatch.Items.Add(patchItem);
                                 keyNumber += 1;
                                 pgStatus.PerformStep();
                             }));
