@@ -831,9 +831,9 @@ namespace updater
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
                 string strPath = folderBrowserDialog1.SelectedPath;
-                if (strPath.Substring(strPath.Length - 1, 1) != @"\")
+                if (strPath.Substring(strPath.Length - 1, 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    strPath += @"\";
+                    strPath += Path.DirectorySeparatorChar;
                 }
                 tsCurrentDir.Text = strPath;
                 GlobalParams.HotfixPath = strPath;

@@ -9,7 +9,7 @@ using static updater.Tests.Harness;
 
 namespace updater.Tests
 {
-    public class PreferenceTests
+    public class PreferenceTests : IClassFixture<Server>
     {
         static readonly string store = Path.GetTempPath();
 
@@ -66,9 +66,11 @@ namespace updater.Tests
             Dialogs.Clear();
             Click(form, "tsChangeDir");
             Assert.Equal(new[] { "DialogForm: Browse For Folder" }, Dialogs);
-            Assert.Equal(folder + @"\", Get<ToolStripMenuItem>(form, "tsCurrentDir").Text);
-            Assert.Equal(folder + @"\", new UserPerference().HotFixStoreDir);
-            Assert.Equal(folder + @"\", Get<GlobalParams>(form, "GlobalParams").HotfixPath);
+            string chosen = folder + Path.DirectorySeparatorChar;
+            Assert.Equal(chosen, Get<ToolStripMenuItem>(form, "tsCurrentDir").Text);
+            Assert.Equal(chosen, new UserPerference().HotFixStoreDir);
+            Assert.Equal(chosen, Get<GlobalParams>(form, "GlobalParams").HotfixPath);
+            Assert.Contains("explorer: " + chosen + "\n", Output(1, () => Click(form, "OpenFolderStrip"), text => text.Contains("explorer")));
             Close(form);
         }
 
