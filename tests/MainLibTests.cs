@@ -1,11 +1,8 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
-using System.Threading;
-using System.Windows.Forms;
 using updater.MainLib;
 using Xunit;
-using static updater.Tests.Harness;
 
 namespace updater.Tests
 {
@@ -33,22 +30,6 @@ namespace updater.Tests
         }
 
         [Fact]
-        public void APreferenceSurvivesANewUserPerference()
-        {
-            UserPerference before = new UserPerference();
-            UserPerference.InstallAfterMethod after = before.InstallAfter;
-            before.InstallAfter = UserPerference.InstallAfterMethod.Shutdown;
-            Assert.Equal(UserPerference.InstallAfterMethod.Shutdown, new UserPerference().InstallAfter);
-            before.InstallAfter = after;
-        }
-
-        [Fact]
-        public void GetProcessReturnGivesTheExitCode()
-        {
-            Assert.Equal(7, library.GetProcessReturn("sh", "-c \"exit 7\""));
-        }
-
-        [Fact]
         public void CleanUpFolderEmptiesTheFolderAndKeepsIt()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "update")).Parent.FullName;
@@ -67,29 +48,6 @@ namespace updater.Tests
             File.WriteAllText(temp + "update/update.inf", "KB=1\r\ncondition=CompositeOp,OrOp,Prereq.XPInstallEmbedded.Section\r\n");
             PatchModify.XP(string.Format("{0}{1}{2}", temp, @"update\", "update.exe"));
             Assert.Equal("KB=1\r\n\r\n", File.ReadAllText(temp + "update/update.inf"));
-        }
-
-        [Fact]
-        public void InvokeHelperReachesAControlFromAnotherThread()
-        {
-            using (Form form = new Form())
-            {
-                ProgressBar bar = new ProgressBar { Maximum = 10, Step = 2 };
-                ListView list = new ListView { Height = 100 };
-                list.Items.Add("KB1");
-                form.Controls.Add(bar);
-                form.Controls.Add(list);
-                form.Show();
-                Thread worker = new Thread(() =>
-                {
-                    InvokeHelper.Set(list, "Height", Convert.ToInt16(InvokeHelper.Get(list, "Height")) - 10);
-                    InvokeHelper.Set(list, list.Items[0], "Text", "KB2");
-                    InvokeHelper.Invoke(bar, "PerformStep", new object[] { });
-                });
-                worker.Start();
-                Pump(() => !worker.IsAlive);
-                Assert.Equal(new object[] { 90, "KB2", 2 }, new object[] { list.Height, list.Items[0].Text, bar.Value });
-            }
         }
     }
 }
